@@ -1,0 +1,228 @@
+using System;
+using System.IO;
+using System.Xml.Schema;
+using System.Text;
+
+internal class StringTable
+	{
+				/// <summary>
+				/// Each text is decrypted once, when the class is first used.
+				/// </summary>
+				internal static readonly string Text01 = StringDecryptor.Decrypt("ᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖ");				internal static readonly string Text02 = StringDecryptor.Decrypt("ᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖᒘᓕᓒᓌᓎᓗᒗᓊᓜᓙᓡ");				internal static readonly string Text03 = StringDecryptor.Decrypt("ᓊᓜᓙᓗᓎᓝᓖᓒᓖᓎ");				internal static readonly string Text04 = StringDecryptor.Decrypt("ᓎᓟᓊᓕᓞᓊᓝᓒᓘᓗ");				internal static readonly string Text05 = StringDecryptor.Decrypt("ᓙᓛᓘᓍᓞᓌᓝ");				internal static readonly string Text06 = StringDecryptor.Decrypt("ᓗᓊᓖᓎ");				internal static readonly string ByteSearch = StringDecryptor.Decrypt("ᓟᓎᓛᓜᓒᓘᓗ");				internal static readonly string Text08 = StringDecryptor.Decrypt("ᓕᓒᓌᓎᓗᓜᓎᓝᓢᓙᓎ");				internal static readonly string Text09 = StringDecryptor.Decrypt("ᓎᓡᓙᓒᓛᓎᓜ");				internal static readonly string Text10 = StringDecryptor.Decrypt("ᓊᓜᓙᓗᓎᓝᓖᓒᓖᓎᒗᓡᓖᓕᒗᓕᓒᓌ");				internal static readonly string Text11 = StringDecryptor.Decrypt("ᒽᓑᓎᒉᓕᓒᓌᓎᓗᓜᓎᒉᓏᓒᓕᓎᒉᓌᓊᓗᒉᓕᓘᓊᓍᓎᓍᒉᓖᓊᓗᓞᓊᓕᓕᓢᒉᓋᓢᒉᓌᓊᓕᓕᓒᓗᓐᒉᒶᓒᓖᓎᒶᓎᓜᓜᓊᓐᓎᒗᒵᓘᓊᓍᒵᓒᓌᓎᓗᓜᓎᒯᓒᓕᓎᒑᒗᒗᒒᒉᓘᓛᒉᒶᓒᓖᓎᒶᓎᓜᓜᓊᓐᓎᒗᒵᓘᓊᓍᒵᓒᓌᓎᓗᓜᓎᒼᓝᓛᓒᓗᓐᒑᒗᒗᒗᒒᒗ");				internal static readonly string Text12 = StringDecryptor.Decrypt("ᒪᓗᒉᓘᓗᓕᓒᓗᓎᒉᓟᓎᓛᓜᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓏᓒᓕᓎᒉᓌᓊᓗᒉᓋᓎᒉᓏᓘᓞᓗᓍᒉᓊᓝᒉᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖᒘᓑᓎᓕᓙᒘ");	}
+	
+internal class BufferedTextReader{
+		private Stream stream;
+		private	Encoding encoding;
+		
+		public Encoding TextEncoding
+		{
+			get {return encoding;}
+			set {encoding = value;}
+		}
+		private char[] chars = new char[0];
+		private byte[] bytes = new byte[0];
+		private int byteCount = 0;
+		private int charPos = 0;
+		private	int bufferSize = 65535;
+		
+		public BufferedTextReader()
+		{
+			bytes = new byte[bufferSize];
+			encoding = Encoding.Default;
+		}
+		
+		public BufferedTextReader(Stream stream)
+			:this()
+		{
+			this.stream = stream;
+		}
+		
+		public BufferedTextReader(Stream stream, Encoding encoding)
+			:this(stream)
+		{
+			this.encoding = encoding;
+		}
+		
+		public BufferedTextReader(byte[] data, Encoding encoding)
+			: this(new MemoryStream(data), encoding)
+		{}
+		
+		public BufferedTextReader(string path, Encoding encoding): this(File.OpenRead(path), encoding) {}
+		/// <summary>
+		/// Text is turned into bytes with the same encoding the reader uses to decode them.
+		/// </summary>
+		public BufferedTextReader(Encoding encoding, string contents) : this(encoding.GetBytes(contents), encoding) {}		public void Close()
+		{
+			stream.Close();
+			// After Close, reads return -1 or null instead of touching the stream.
+			stream = null;
+		}
+		
+		public int Peek()
+		{
+			// When the stream is null, FillBuffer returns 0, so Peek returns -1.
+			if (charPos == chars.Length && this.FillBuffer()==0)
+				return -1;
+			else
+				return chars[charPos];
+		}
+		
+		public int Read()
+		{
+			if (stream == null) return -1;
+			if (charPos == chars.Length && this.FillBuffer()==0) return -1;
+			return chars[charPos++];
+		}
+		
+		public string ReadLine()
+		{
+			if (stream == null) return null;
+			if (charPos == chars.Length && this.FillBuffer()==0) return null;
+			
+			StringBuilder builder = null;
+			do
+			{
+				int i;
+				for (i = charPos; i < chars.Length; i++)
+				{
+					switch (chars[i])
+					{
+						case '\r':
+						case '\n':
+							string line;
+							if (builder != null)
+							{
+								builder.Append(chars, charPos, i - charPos);
+								line = builder.ToString();
+							}
+							else
+								line = new string(chars, charPos, i - charPos);
+							charPos = i + 1;
+							if (chars[i]=='\r')
+							{
+								// A "\r\n" split across two reads is still one line break, because
+								// the buffer is refilled to look for the '\n'.
+								if (charPos<chars.Length || this.FillBuffer()>0)
+									if  (chars[charPos] == '\n')
+										charPos++;
+							}
+							return line;
+					}
+				}
+				// No line break was found in the rest of the buffer. Its characters are kept and
+				// the loop refills. At end of stream the partial text is returned as the last
+				// line.
+				i = chars.Length - charPos;
+				if (builder == null)
+					builder = new StringBuilder(i + 80);
+				builder.Append(chars, charPos, i);
+			}
+			while (this.FillBuffer() > 0);
+			// Reached only when the stream ends without a final line break.
+			return builder.ToString();
+		}
+		
+		public byte[] ReadToEnd()
+		{
+			MemoryStream outStream = new MemoryStream();
+			// Bytes already pulled into the buffer but not read as characters come first, so none
+			// are lost.
+			byte[] tBuf = TakeRemainingBytes();
+			outStream.Write(tBuf,0,tBuf.Length);
+
+			byte[] buffer = new byte[bufferSize];
+			int bytesRead = stream.Read(buffer, 0, buffer.Length);
+			while (bytesRead > 0)
+			{
+				outStream.Write(buffer,0,bytesRead);
+				bytesRead = stream.Read(buffer, 0, buffer.Length);
+			}
+			return outStream.ToArray();
+		}
+		
+		public byte[] ReadUntil(byte[] delimiter)
+		{
+			// An empty or null delimiter means read everything.
+			if (delimiter==null || delimiter.Length==0) return ReadToEnd();
+			byte[] oData = new byte[0];
+			if (stream == null) return oData;
+			if (charPos == chars.Length && this.FillBuffer()==0) return oData;
+			
+			MemoryStream outStream = new MemoryStream();
+			byte[] tBuf = TakeRemainingBytes();
+			outStream.Write(tBuf,0,tBuf.Length);
+			
+			int tInd = FileLoader.ᐁ(tBuf, delimiter, 0);
+			
+			while (tInd == -1)
+			{
+				if (this.FillBuffer()==0) break;
+				tBuf = TakeRemainingBytes();
+				outStream.Write(tBuf,0,tBuf.Length);
+				tInd = FileLoader.ᐁ(outStream.ToArray(), delimiter, 0);
+			}
+			
+			if (tInd == -1)
+				oData = outStream.ToArray();
+			else
+			{
+				byte[] cc = outStream.ToArray();
+				
+				oData = new byte[tInd];
+				Array.Copy(cc, 0, oData, 0, oData.Length);
+
+				// The delimiter and everything after it become the new buffer. The delimiter
+				// itself is not consumed, so the next read starts at it.
+				bytes = new byte[cc.Length-tInd];
+				
+				Array.Copy(cc, tInd, bytes, 0, bytes.Length);
+				// byteCount must match the new buffer so a later TakeRemainingBytes computes its
+				// offset against these bytes.
+				byteCount = bytes.Length;
+				charPos = 0;
+
+				chars = new char[encoding.GetCharCount(bytes, 0, bytes.Length)];
+				encoding.GetChars(bytes, 0, bytes.Length, chars, 0);
+			}
+			
+			return oData;
+		}
+		
+		int FillBuffer()
+		{
+			if (stream == null)
+			{
+				charPos = 0;
+				chars = new char[0];
+				return 0;
+			}
+			charPos = 0;
+			// Each fill replaces the whole buffer and restarts at character 0, reading at most
+			// 65535 bytes.
+			byteCount = stream.Read(bytes, 0, bytes.Length);
+			if (byteCount == 0)
+			{
+				chars = new char[0];
+				return 0;
+			}
+			chars = new char[encoding.GetDecoder().GetCharCount(bytes, 0, byteCount)];
+			encoding.GetDecoder().GetChars(bytes, 0, byteCount, chars, 0);
+			return chars.Length;
+		}
+		
+		byte[] TakeRemainingBytes()
+		{
+			MemoryStream tempStream = new MemoryStream();
+			// Re-encoding the characters already consumed gives their byte length. The bytes past
+			// that point in the buffer are the ones not yet read.
+			int usedBytes = encoding.GetEncoder().GetByteCount(chars, 0, charPos, false);
+			if (usedBytes > -1 && usedBytes < byteCount)
+			{
+				// Marks every decoded character as consumed, so the caller now owns the returned
+				// bytes and text reads cannot return them again.
+				charPos = chars.Length;
+				tempStream.Write(bytes,usedBytes,byteCount-usedBytes);
+			}
+			return tempStream.ToArray();
+		}
+	}
