@@ -32,7 +32,7 @@ namespace aspNetMime
 		public Address()
 		{
 			// This runs first in every constructor of this class, before any field is used.
-			Initializer.Ensure(ref MimeMessage.SharedState);
+			LibraryInitializer.Initialize(ref MimeMessage.libraryState);
 			//defaults
 			this.pattern = StringDecryptor.Decrypt("ᒑᓅᓠᒔᒑᓄᒖᒐᒔᒗᓆᓅᓠᒔᒒᒓᒒᒩᒑᓄᓅᓠᒖᓆᒔᓅᒗᒒᒔᓄᓅᓠᒖᓆᒔ"); 
 		}

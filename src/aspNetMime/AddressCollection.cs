@@ -40,7 +40,7 @@ namespace aspNetMime
 		public AddressCollection(int initialCount)
 		{
 			// This runs first in every constructor, before the inner list is created.
-			Initializer.Ensure(ref MimeMessage.SharedState);
+			LibraryInitializer.Initialize(ref MimeMessage.libraryState);
 			addresses = new ArrayList(initialCount);
 		}
 		/// <summary>

@@ -136,7 +136,7 @@ namespace aspNetMime
                 MimeMessage message = new MimeMessage();
                 try
                 {
-                    data = FileLoader.eg(file);
+                    data = FileLoader.ReadBinaryFile(file);
                     message.Filename = file;
                     message.LoadFromStream(new System.IO.MemoryStream(data));
                     AddToReport(message);
@@ -370,7 +370,7 @@ namespace aspNetMime
                     // BeginInvoke is asynchronous, so the handler may not have run yet when
                     // ThrowException and Cancel are read back in the caller. Cancel and error
                     // suppression then depend on timing.
-                    this.SynchronizingObject.BeginInvoke(parseMessageHandler, new object[] { e });
+                    this.SynchronizingObject.BeginInvoke(parseMessageHandler, new object[] { this, e });
                     return;
                 }
                 parseMessageHandler(this, e);

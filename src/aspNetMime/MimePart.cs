@@ -121,9 +121,8 @@ namespace aspNetMime
 					int pos = contentType.IndexOf("/");
 					if (pos > -1) 
 					{
-						// Substring starts at the slash itself, so "text/html; charset=x" yields
-						// "/html; charset=x".
-						outputValue = contentType.Substring(pos);
+						// Substring starts just past the slash, so "text/html" yields "html".
+						outputValue = contentType.Substring(pos + 1);
 					}
 				}
 
@@ -1132,7 +1131,7 @@ namespace aspNetMime
 		/// <param name="text">The raw data of this MimePart</param>
 		public void Parse(string text, Encoding encoding)
 		{
-			MimeReader input = new MimeReader(text, encoding);
+			global::MimeReader input = new global::MimeReader(encoding, text);
 			this.Parse(input);
 		}
 
@@ -1151,7 +1150,7 @@ namespace aspNetMime
 		/// <param name="stream"></param>
 		public void Parse(Stream stream, Encoding encoding)
 		{
-			MimeReader input = new MimeReader(stream, encoding);
+			global::MimeReader input = new global::MimeReader(stream, encoding);
 			this.Parse(input);
 		}
 
@@ -1171,7 +1170,7 @@ namespace aspNetMime
 		/// <param name="encoding">The text encoding to use when decoding the contents.</param>
 		public void Parse(byte[] data, Encoding encoding)
 		{
-			MimeReader input = new MimeReader(data, encoding);
+			global::MimeReader input = new global::MimeReader(data, encoding);
 			this.Parse(input);
 		}
 
@@ -1179,9 +1178,9 @@ namespace aspNetMime
 		/// Headers must be read before the body, because the body parsing depends on the boundary
 		/// and charset they carry.
 		/// </summary>
-		private void Parse(MimeReader input)
+		private void Parse(global::MimeReader input)
 		{
-			MimeReader.ParseHeaders(input, this.headers);
+			global::MimeReader.ReadHeaders(input, this.headers);
 			this.ParseBody(input);
 		}
 

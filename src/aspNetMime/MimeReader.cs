@@ -97,10 +97,9 @@ namespace aspNetMime
 		/// <param name="stream">The stream to load.</param>
 		public void LoadStream(Stream stream)
 		{
-			// Each load replaces the underlying reader but keeps _boundaryList. ReadToEnd runs
-			// right away, before any part is read.
+			// Each load replaces the underlying reader but keeps _boundaryList. Nothing is read
+			// until ReadPart is called.
 			reader = new global::MimeReader(stream, _encoding);
-			reader.ReadToEnd();
 		}
 		#endregion
 
