@@ -24,6 +24,21 @@ namespace aspNetMime
 	}
 	#endregion
 
+	#region EncodingKind
+	/// <summary>
+	/// Specifies which encoded entries are ignored when a preview is made.
+	/// </summary>
+	public enum EncodingKind : int
+	{
+		/// <summary>Nothing is ignored.</summary>
+		None = 0,
+		/// <summary>All style and class entries.</summary>
+		AllStyleClassEntries = 1,
+		/// <summary>All encoded entities.</summary>
+		AllEncodedEntities = 2
+	}
+	#endregion
+
 	#region LookupEventHandler
 	/// <summary>
 	/// Represents the method that handles the lookup event.
