@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Schema;
 using System.Text;
+using aspNetMime;
 
 internal class StringTable
 	{
@@ -10,7 +11,7 @@ internal class StringTable
 				/// </summary>
 				internal static readonly string Text01 = StringDecryptor.Decrypt("ᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖ");				internal static readonly string Text02 = StringDecryptor.Decrypt("ᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖᒘᓕᓒᓌᓎᓗᒗᓊᓜᓙᓡ");				internal static readonly string Text03 = StringDecryptor.Decrypt("ᓊᓜᓙᓗᓎᓝᓖᓒᓖᓎ");				internal static readonly string Text04 = StringDecryptor.Decrypt("ᓎᓟᓊᓕᓞᓊᓝᓒᓘᓗ");				internal static readonly string Text05 = StringDecryptor.Decrypt("ᓙᓛᓘᓍᓞᓌᓝ");				internal static readonly string Text06 = StringDecryptor.Decrypt("ᓗᓊᓖᓎ");				internal static readonly string ByteSearch = StringDecryptor.Decrypt("ᓟᓎᓛᓜᓒᓘᓗ");				internal static readonly string Text08 = StringDecryptor.Decrypt("ᓕᓒᓌᓎᓗᓜᓎᓝᓢᓙᓎ");				internal static readonly string Text09 = StringDecryptor.Decrypt("ᓎᓡᓙᓒᓛᓎᓜ");				internal static readonly string Text10 = StringDecryptor.Decrypt("ᓊᓜᓙᓗᓎᓝᓖᓒᓖᓎᒗᓡᓖᓕᒗᓕᓒᓌ");				internal static readonly string Text11 = StringDecryptor.Decrypt("ᒽᓑᓎᒉᓕᓒᓌᓎᓗᓜᓎᒉᓏᓒᓕᓎᒉᓌᓊᓗᒉᓕᓘᓊᓍᓎᓍᒉᓖᓊᓗᓞᓊᓕᓕᓢᒉᓋᓢᒉᓌᓊᓕᓕᓒᓗᓐᒉᒶᓒᓖᓎᒶᓎᓜᓜᓊᓐᓎᒗᒵᓘᓊᓍᒵᓒᓌᓎᓗᓜᓎᒯᓒᓕᓎᒑᒗᒗᒒᒉᓘᓛᒉᒶᓒᓖᓎᒶᓎᓜᓜᓊᓐᓎᒗᒵᓘᓊᓍᒵᓒᓌᓎᓗᓜᓎᒼᓝᓛᓒᓗᓐᒑᒗᒗᒗᒒᒗ");				internal static readonly string Text12 = StringDecryptor.Decrypt("ᒪᓗᒉᓘᓗᓕᓒᓗᓎᒉᓟᓎᓛᓜᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓏᓒᓕᓎᒉᓌᓊᓗᒉᓋᓎᒉᓏᓘᓞᓗᓍᒉᓊᓝᒉᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖᒘᓑᓎᓕᓙᒘ");	}
 	
-internal class BufferedTextReader{
+internal class MimeReader{
 		private Stream stream;
 		private	Encoding encoding;
 		
@@ -25,33 +26,33 @@ internal class BufferedTextReader{
 		private int charPos = 0;
 		private	int bufferSize = 65535;
 		
-		public BufferedTextReader()
+		public MimeReader()
 		{
 			bytes = new byte[bufferSize];
 			encoding = Encoding.Default;
 		}
 		
-		public BufferedTextReader(Stream stream)
+		public MimeReader(Stream stream)
 			:this()
 		{
 			this.stream = stream;
 		}
 		
-		public BufferedTextReader(Stream stream, Encoding encoding)
+		public MimeReader(Stream stream, Encoding encoding)
 			:this(stream)
 		{
 			this.encoding = encoding;
 		}
 		
-		public BufferedTextReader(byte[] data, Encoding encoding)
+		public MimeReader(byte[] data, Encoding encoding)
 			: this(new MemoryStream(data), encoding)
 		{}
 		
-		public BufferedTextReader(string path, Encoding encoding): this(File.OpenRead(path), encoding) {}
+		public MimeReader(string path, Encoding encoding): this(File.OpenRead(path), encoding) {}
 		/// <summary>
 		/// Text is turned into bytes with the same encoding the reader uses to decode them.
 		/// </summary>
-		public BufferedTextReader(Encoding encoding, string contents) : this(encoding.GetBytes(contents), encoding) {}		public void Close()
+		public MimeReader(Encoding encoding, string contents) : this(encoding.GetBytes(contents), encoding) {}		public void Close()
 		{
 			stream.Close();
 			// After Close, reads return -1 or null instead of touching the stream.
@@ -152,14 +153,14 @@ internal class BufferedTextReader{
 			byte[] tBuf = TakeRemainingBytes();
 			outStream.Write(tBuf,0,tBuf.Length);
 			
-			int tInd = FileLoader.ᐁ(tBuf, delimiter, 0);
+			int tInd = FileLoader.IndexOf(tBuf, delimiter, 0);
 			
 			while (tInd == -1)
 			{
 				if (this.FillBuffer()==0) break;
 				tBuf = TakeRemainingBytes();
 				outStream.Write(tBuf,0,tBuf.Length);
-				tInd = FileLoader.ᐁ(outStream.ToArray(), delimiter, 0);
+				tInd = FileLoader.IndexOf(outStream.ToArray(), delimiter, 0);
 			}
 			
 			if (tInd == -1)
@@ -186,6 +187,37 @@ internal class BufferedTextReader{
 			}
 			
 			return oData;
+		}
+		
+		/// <summary>
+		/// Reads the header lines up to the first empty line. A line that starts with a space or a
+		/// tab continues the header before it and is kept after a CRLF.
+		/// </summary>
+		public static void ReadHeaders(MimeReader reader, HeaderCollection headers)
+		{
+			string completeHeader = null;
+			string line = reader.ReadLine();
+			while (line != null && line.Length > 0)
+			{
+				if (completeHeader != null && (line[0] == ' ' || line[0] == '\t'))
+				{
+					completeHeader += "\r\n" + line;
+				}
+				else
+				{
+					if (completeHeader != null)
+						headers.Add(new Header(completeHeader));
+					completeHeader = line;
+				}
+				line = reader.ReadLine();
+			}
+			if (completeHeader != null)
+				headers.Add(new Header(completeHeader));
+		}
+		
+		public void SkipOneLineForMultiPartEnding()
+		{
+			ReadLine();
 		}
 		
 		int FillBuffer()
