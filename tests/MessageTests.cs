@@ -39,6 +39,23 @@ public class MessageTests : JobTests
 	}
 
 	[Fact]
+	public void ParsingGivesFromAnAddressListAndLeavesTheDate()
+	{
+		MimePart part = new MimePart();
+		Header date = new Header("Date", "Tue, 1 Dec 2026 10:00:00 -0500");
+		date.RawValue = date.Value;
+		Header from = new Header("From", "a@example.com");
+		from.RawValue = from.Value;
+		part.Headers.Add(date);
+		part.Headers.Add(from);
+		part.Parse("\r\nbody");
+
+		Assert.Null(part.Headers["Date"].Addresses);
+		Assert.Contains("Tue, 1 Dec 2026 10:00:00 -0500", part.ToString());
+		Assert.NotNull(part.Headers["From"].Addresses);
+	}
+
+	[Fact]
 	public void ReaderReturnsTheSinglePartThenNull()
 	{
 		string path = Path.Combine(dir, "m.eml");

@@ -21,7 +21,7 @@ namespace aspNetMime
 		public const string HEADER_CONTENT_TYPE = "Content-Type";
 		public const string HEADER_DATE = "Date";
 		public const string HEADER_FROM = "From";
-		public const string HEADER_REPLY_DATE = "Reply-Date";
+		public const string HEADER_REPLY_TO = "Reply-To";
 
 		public const string Bcc = "bcc";
 		public const string Cc = "cc";

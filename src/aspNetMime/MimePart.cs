@@ -1584,16 +1584,12 @@ namespace aspNetMime
 			}
 		}
 
-		/// <summary>
-		/// Despite the method names, the headers passed on here are HEADER_DATE and
-		/// HEADER_REPLY_DATE.
-		/// </summary>
 		private void ParseAddressHeaders()
 		{
-			Header header = this.headers[HeaderNames.HEADER_DATE];
+			Header header = this.headers[HeaderNames.HEADER_FROM];
 			this.ParseAddressHeader(header);
 
-			header = this.headers[HeaderNames.HEADER_REPLY_DATE];
+			header = this.headers[HeaderNames.HEADER_REPLY_TO];
 			this.ParseAddressHeader(header);
 		}
 
