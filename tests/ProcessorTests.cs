@@ -121,30 +121,36 @@ public class ProcessorTests : JobTests
 	}
 
 	[Fact]
-	public void SynchronizingObjectRaisesTheEventOnItsThread()
+	public void SynchronizingObjectRunsTheHandlerOnItsThreadBeforeCancelIsRead()
 	{
 		OtherThread other = new OtherThread();
 		MessageProcessor processor = new MessageProcessor();
 		processor.SynchronizingObject = other;
-		object source = null;
+		List<object> sources = new List<object>();
 		int thread = 0;
 		processor.ParseMessage += (sender, e) =>
 		{
-			source = sender;
+			lock (sources)
+				sources.Add(sender);
 			thread = Environment.CurrentManagedThreadId;
+			// The handler takes its time, as on a busy window's thread.
+			Thread.Sleep(100);
+			e.Cancel = true;
 		};
 
-		processor.ProcessFiles(new[] { Write("a.eml") });
-		other.Worker.Join();
+		processor.ProcessFiles(new[] { Write("a.eml"), Write("b.eml") });
+		foreach (Thread worker in other.Workers.ToArray())
+			worker.Join();
 		Assert.Null(other.Error);
-		Assert.Same(processor, source);
+		Assert.Same(processor, Assert.Single(sources));
 		Assert.NotEqual(Environment.CurrentManagedThreadId, thread);
 	}
 
-	// Runs each handler it is handed on a thread of its own.
+	// Runs each call it is handed on a thread of its own: BeginInvoke returns at once, Invoke waits
+	// for the call.
 	private sealed class OtherThread : ISynchronizeInvoke
 	{
-		public Thread Worker;
+		public readonly List<Thread> Workers = new List<Thread>();
 		public Exception Error;
 
 		public bool InvokeRequired
@@ -154,7 +160,7 @@ public class ProcessorTests : JobTests
 
 		public IAsyncResult BeginInvoke(Delegate method, object[] args)
 		{
-			Worker = new Thread(() =>
+			Thread worker = new Thread(() =>
 			{
 				try
 				{
@@ -165,7 +171,8 @@ public class ProcessorTests : JobTests
 					Error = ex;
 				}
 			});
-			Worker.Start();
+			Workers.Add(worker);
+			worker.Start();
 			return null;
 		}
 
@@ -176,7 +183,9 @@ public class ProcessorTests : JobTests
 
 		public object Invoke(Delegate method, object[] args)
 		{
-			throw new NotSupportedException();
+			BeginInvoke(method, args);
+			Workers[Workers.Count - 1].Join();
+			return null;
 		}
 	}
 }

@@ -367,10 +367,7 @@ namespace aspNetMime
             {
                 if (this.SynchronizingObject != null)
                 {
-                    // BeginInvoke is asynchronous, so the handler may not have run yet when
-                    // ThrowException and Cancel are read back in the caller. Cancel and error
-                    // suppression then depend on timing.
-                    this.SynchronizingObject.BeginInvoke(parseMessageHandler, new object[] { this, e });
+                    this.SynchronizingObject.Invoke(parseMessageHandler, new object[] { this, e });
                     return;
                 }
                 parseMessageHandler(this, e);
