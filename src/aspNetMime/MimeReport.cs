@@ -16,7 +16,7 @@ namespace aspNetMime
 
 		private ArrayList rows = new ArrayList();
 		private MimeReportType reportType = MimeReportType.ValueSeparated;
-		private string separator = ",";
+		private readonly string separator = ",";
 
 		/// <summary>
 		/// Occurs before a row is added; a handler can cancel to leave the row out.
@@ -30,15 +30,6 @@ namespace aspNetMime
 		{
 			get { return this.reportType; }
 			set { this.reportType = value; }
-		}
-
-		/// <summary>
-		/// Gets or sets the separator between the values of a row; a comma unless set.
-		/// </summary>
-		public string Separator
-		{
-			get { return this.separator; }
-			set { this.separator = value; }
 		}
 
 		/// <summary>
