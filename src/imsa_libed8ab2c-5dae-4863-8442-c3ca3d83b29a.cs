@@ -24,6 +24,8 @@ internal class MimeReader{
 		private byte[] bytes = new byte[0];
 		private int byteCount = 0;
 		private int charPos = 0;
+		// Bytes at the end of the buffer that do not yet make a whole character.
+		private int pendingBytes = 0;
 		private	int bufferSize = 65535;
 		
 		public MimeReader()
@@ -182,8 +184,9 @@ internal class MimeReader{
 				byteCount = bytes.Length;
 				charPos = 0;
 
-				chars = new char[encoding.GetCharCount(bytes, 0, bytes.Length)];
-				encoding.GetChars(bytes, 0, bytes.Length, chars, 0);
+				chars = new char[encoding.GetDecoder().GetCharCount(bytes, 0, bytes.Length)];
+				encoding.GetDecoder().GetChars(bytes, 0, bytes.Length, chars, 0);
+				pendingBytes = Math.Max(0, byteCount - encoding.GetByteCount(chars));
 			}
 			
 			return oData;
@@ -229,16 +232,22 @@ internal class MimeReader{
 				return 0;
 			}
 			charPos = 0;
-			// Each fill replaces the whole buffer and restarts at character 0, reading at most
-			// 65535 bytes.
-			byteCount = stream.Read(bytes, 0, bytes.Length);
-			if (byteCount == 0)
+			// Each fill restarts at character 0, reading at most 65535 bytes. The bytes of a
+			// character that the last fill split are moved to the front, so it is decoded whole.
+			// ReadUntil can leave a buffer as short as its delimiter; it gets its full size back
+			// first, so split bytes never fill it.
+			if (bytes.Length < bufferSize)
+				Array.Resize(ref bytes, bufferSize);
+			Array.Copy(bytes, byteCount - pendingBytes, bytes, 0, pendingBytes);
+			byteCount = pendingBytes + stream.Read(bytes, pendingBytes, bytes.Length - pendingBytes);
+			if (byteCount == pendingBytes)
 			{
 				chars = new char[0];
 				return 0;
 			}
 			chars = new char[encoding.GetDecoder().GetCharCount(bytes, 0, byteCount)];
 			encoding.GetDecoder().GetChars(bytes, 0, byteCount, chars, 0);
+			pendingBytes = Math.Max(0, byteCount - encoding.GetByteCount(chars));
 			return chars.Length;
 		}
 		
@@ -253,6 +262,7 @@ internal class MimeReader{
 				// Marks every decoded character as consumed, so the caller now owns the returned
 				// bytes and text reads cannot return them again.
 				charPos = chars.Length;
+				pendingBytes = 0;
 				tempStream.Write(bytes,usedBytes,byteCount-usedBytes);
 			}
 			return tempStream.ToArray();

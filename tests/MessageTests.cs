@@ -21,6 +21,12 @@ public class MessageTests : JobTests
 			Assert.Equal("Hello", message.RawText.TrimEnd());
 			Assert.Equal("Hello", message.DecodedText().TrimEnd());
 		}
+
+		// The first 65535-byte read ends inside the two bytes of the "é"; the body still starts
+		// right after the headers.
+		MimeMessage large = new MimeMessage();
+		large.LoadFromText("X-Long: " + new string('a', 65526) + "é\r\n\r\nHello\r\n", Encoding.UTF8);
+		Assert.Equal("Hello", large.RawText.TrimEnd());
 	}
 
 	[Fact]
