@@ -162,7 +162,7 @@ namespace aspNetMime
 			}
 
 			// Email address is not specified in RFC 822 format, so apply regex
-			if( _emailAddress.Length == 0 && _alias.Length == 0 )
+			if( _emailAddress.Length == 0 )
 			{
 				Regex rx = new Regex( this.pattern );
 				Match match = rx.Match( this.rawAddress );

@@ -69,7 +69,7 @@ namespace aspNetMime
 			for (int i=0; i<addresses.Count; i++) 
 			{
 				// This is an exact, case-sensitive comparison with no trimming.
-				if( ((Address)addresses[i]).EmailAddress == emailAddress )
+				if( addresses[i] != null && ((Address)addresses[i]).EmailAddress == emailAddress )
 				{
 					return true;
 				}
@@ -177,7 +177,7 @@ namespace aspNetMime
 				string adr = emailAddress.ToLower();
 				for (int i=0; i<addresses.Count; i++) 
 				{
-					if( ((Address)addresses[i]).EmailAddress.ToLower() == adr )
+					if( addresses[i] != null && ((Address)addresses[i]).EmailAddress.ToLower() == adr )
 					{
 						return (Address)addresses[i];
 					}
@@ -345,7 +345,7 @@ namespace aspNetMime
 			for (int i=0; i<addresses.Count; i++) 
 			{
 				// This is an exact match, like Contains(string). Only the first index is returned.
-				if( ((Address)addresses[i]).EmailAddress == emailAddress )
+				if( addresses[i] != null && ((Address)addresses[i]).EmailAddress == emailAddress )
 				{
 					return i;
 				}
@@ -426,7 +426,7 @@ namespace aspNetMime
 			// matching entry is removed, not just the first.
 			for (int i = addresses.Count - 1; i >= 0; i--) 
 			{
-				if( ((Address)addresses[i]).EmailAddress == emailAddress )
+				if( addresses[i] != null && ((Address)addresses[i]).EmailAddress == emailAddress )
 				{
 					addresses.RemoveAt( i );
 				}
@@ -499,6 +499,9 @@ namespace aspNetMime
 				Address[] add = (Address[])addresses.ToArray(typeof(Address));
 				for (int i=0; i < add.Length; i++)
 				{
+					// Null entries, which Add and Insert allow, are left out.
+					if (add[i] == null)
+						continue;
 					buffer.Append(add[i].ToString());
 					// A separator is appended after each entry, and the final one is cut off
 					// below.
@@ -506,7 +509,8 @@ namespace aspNetMime
 				}
 				// This removes the trailing separator, which this code treats as three characters
 				// long.
-				buffer.Remove(buffer.Length -3, 3);
+				if (buffer.Length > 0)
+					buffer.Remove(buffer.Length -3, 3);
 			}
 			// buffer is never null here, so the result is the built string, and an empty
 			// collection gives an empty string.
