@@ -207,8 +207,9 @@ namespace aspNetMime
 					}
 				}
 			}
-			// Parse runs even when completeHeader is null.
-			Parse(completeHeader);
+			// A null completeHeader leaves the header empty.
+			if (completeHeader != null)
+				Parse(completeHeader);
 		}
 
 		/// <summary>
