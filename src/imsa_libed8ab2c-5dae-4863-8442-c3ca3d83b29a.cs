@@ -127,6 +127,7 @@ internal class MimeReader{
 		
 		public byte[] ReadToEnd()
 		{
+			if (stream == null) return new byte[0];
 			MemoryStream outStream = new MemoryStream();
 			// Bytes already pulled into the buffer but not read as characters come first, so none
 			// are lost.
