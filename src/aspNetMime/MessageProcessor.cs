@@ -176,7 +176,8 @@ namespace aspNetMime
                     StringDecryptor.Decrypt("ᓖᓊᓒᓕᓋᓘᓡᒹᓊᓝᓑᒉᓌᓊᓗᓗᓘᓝᒉᓋᓎᒉᓗᓞᓕᓕᒉᓘᓛᒉᓊᒉᓣᓎᓛᓘᒉᓕᓎᓗᓐᓝᓑᒉᓜᓝᓛᓒᓗᓐᒗ"));
             }
 
-            System.IO.StreamReader mbxReader = new System.IO.StreamReader(mailboxPath, encoding);
+            // The reader is disposed when the method ends, also when a rethrown exception ends it.
+            using System.IO.StreamReader mbxReader = new System.IO.StreamReader(mailboxPath, encoding);
             System.String temp;
             int messageCounter = 0;
             System.String format = System.IO.Path.GetFileNameWithoutExtension(mailboxPath);
@@ -292,7 +293,6 @@ namespace aspNetMime
                 }
             }
             mbxReader.Close();
-            mbxReader = null;
         }
         // PRIVATE METHODS
         private void GetFilesRecurse(System.String path, StringCollection fileList, System.String searchPattern)

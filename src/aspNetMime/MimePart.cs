@@ -934,10 +934,15 @@ namespace aspNetMime
 				}
 			}
 
-			// The stream is closed only on success; an exception from WriteToStream leaves the
-			// file handle open.
-			this.WriteToStream(stream);
-			stream.Close();
+			// The stream is closed also when WriteToStream throws.
+			try
+			{
+				this.WriteToStream(stream);
+			}
+			finally
+			{
+				stream.Close();
+			}
 			stream = null;
 			return true;
 		}
@@ -950,9 +955,15 @@ namespace aspNetMime
 		public bool SaveAs(string path)
 		{
 			FileStream fs = File.Create(path);
-			byte[] bits = this.Data();
-			fs.Write(bits, 0, bits.Length);
-			fs.Close();
+			try
+			{
+				byte[] bits = this.Data();
+				fs.Write(bits, 0, bits.Length);
+			}
+			finally
+			{
+				fs.Close();
+			}
 			fs = null;
 			return true;
 		}
@@ -1233,11 +1244,9 @@ namespace aspNetMime
 						nextBoundary = boundaryOffsets[ii + 1];
 					}
 
-					// Each piece starts just past its marker and one CRLF directly after it. This
-					// index can run past the end of the array when a marker ends the input, and
-					// that would throw.
+					// Each piece starts just past its marker and one CRLF directly after it.
 					offset += markerLength;
-					if (array[offset] == '\r' && array[offset + 1] == '\n')
+					if (offset + 1 < array.Length && array[offset] == '\r' && array[offset + 1] == '\n')
 					{
 						offset += 2;
 					}
@@ -1405,15 +1414,15 @@ namespace aspNetMime
 		#region Private Methods
 
 		/// <summary>
-		/// The caller's suggested name is returned as given, with no extension added. Otherwise the
-		/// name is a GUID without dashes plus the extension mapped from the content type.
+		/// The caller's suggested name, or else a GUID without dashes, plus the extension mapped
+		/// from the content type.
 		/// </summary>
 		private string GetNewFilename(string suggestedName, string contentType)
 		{
 			string filename = string.Empty;
 			if (suggestedName != null)
 			{
-				filename = suggestedName;
+				filename = suggestedName + FileLoader.GetFileExtensionFromMimeMappedType(contentType);
 			}
 			else
 			{
