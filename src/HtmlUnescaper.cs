@@ -273,13 +273,13 @@ internal class HtmlUnescaper
             result = DecodeEntityIgnoreCase(entity);
         }
 
-        // Reached only when neither table resolved the reference. The int-to-char cast keeps the
-        // low 16 bits, so 200 gives the character with code 200.
+        // Reached only when neither table resolved the reference. 200 gives the character with
+        // code 200; a code above 0xFFFF gives its surrogate pair.
         if (result == entity && code > -1)
         {
             char character = (char)code;
 
-            result = character.ToString();
+            result = code > 0xFFFF && code <= 0x10FFFF ? char.ConvertFromUtf32(code) : character.ToString();
         }
 
         return result;
