@@ -1,0 +1,6 @@
+internal class StringTable
+	{
+				/// <summary>
+				/// Each text is decrypted once, when the class is first used.
+				/// </summary>
+				internal static readonly string Text01 = StringDecryptor.Decrypt("ᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖ");				internal static readonly string Text02 = StringDecryptor.Decrypt("ᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖᒘᓕᓒᓌᓎᓗᒗᓊᓜᓙᓡ");				internal static readonly string Text03 = StringDecryptor.Decrypt("ᓊᓜᓙᓗᓎᓝᓖᓒᓖᓎ");				internal static readonly string Text04 = StringDecryptor.Decrypt("ᓎᓟᓊᓕᓞᓊᓝᓒᓘᓗ");				internal static readonly string Text05 = StringDecryptor.Decrypt("ᓙᓛᓘᓍᓞᓌᓝ");				internal static readonly string Text06 = StringDecryptor.Decrypt("ᓗᓊᓖᓎ");				internal static readonly string ByteSearch = StringDecryptor.Decrypt("ᓟᓎᓛᓜᓒᓘᓗ");				internal static readonly string Text08 = StringDecryptor.Decrypt("ᓕᓒᓌᓎᓗᓜᓎᓝᓢᓙᓎ");				internal static readonly string Text09 = StringDecryptor.Decrypt("ᓎᓡᓙᓒᓛᓎᓜ");				internal static readonly string Text10 = StringDecryptor.Decrypt("ᓊᓜᓙᓗᓎᓝᓖᓒᓖᓎᒗᓡᓖᓕᒗᓕᓒᓌ");				internal static readonly string Text11 = StringDecryptor.Decrypt("ᒽᓑᓎᒉᓕᓒᓌᓎᓗᓜᓎᒉᓏᓒᓕᓎᒉᓌᓊᓗᒉᓕᓘᓊᓍᓎᓍᒉᓖᓊᓗᓞᓊᓕᓕᓢᒉᓋᓢᒉᓌᓊᓕᓕᓒᓗᓐᒉᒶᓒᓖᓎᒶᓎᓜᓜᓊᓐᓎᒗᒵᓘᓊᓍᒵᓒᓌᓎᓗᓜᓎᒯᓒᓕᓎᒑᒗᒗᒒᒉᓘᓛᒉᒶᓒᓖᓎᒶᓎᓜᓜᓊᓐᓎᒗᒵᓘᓊᓍᒵᓒᓌᓎᓗᓜᓎᒼᓝᓛᓒᓗᓐᒑᒗᒗᒗᒒᒗ");				internal static readonly string Text12 = StringDecryptor.Decrypt("ᒪᓗᒉᓘᓗᓕᓒᓗᓎᒉᓟᓎᓛᓜᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓑᓎᓕᓙᒉᓏᓒᓕᓎᒉᓌᓊᓗᒉᓋᓎᒉᓏᓘᓞᓗᓍᒉᓊᓝᒉᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓊᓜᓙᒷᓎᓝᒶᓒᓖᓎᒗᓌᓘᓖᒘᓑᓎᓕᓙᒘ");	}
