@@ -149,14 +149,14 @@ internal class MimeReader{
 			byte[] tBuf = TakeRemainingBytes();
 			outStream.Write(tBuf,0,tBuf.Length);
 			
-			int tInd = FileLoader.IndexOf(tBuf, delimiter, 0);
+			int tInd = MimeUtility.IndexOf(tBuf, delimiter, 0);
 			
 			while (tInd == -1)
 			{
 				if (this.FillBuffer()==0) break;
 				tBuf = TakeRemainingBytes();
 				outStream.Write(tBuf,0,tBuf.Length);
-				tInd = FileLoader.IndexOf(outStream.ToArray(), delimiter, 0);
+				tInd = MimeUtility.IndexOf(outStream.ToArray(), delimiter, 0);
 			}
 			
 			if (tInd == -1)

@@ -124,12 +124,12 @@ public class BuildTests : JobTests
 	public void AddressListsSplitOnlyAtCommasOutsideQuotesAndBrackets()
 	{
 		Assert.Equal(2, AddressCollection.Parse("\"Doe, John\" <j@x.example>, b@y.example").Count);
-		Assert.Equal(new[] { "<a,b@x.example>", "c@y.example" }, FileLoader.splitEmailAddresses(" <a,b@x.example> ,, c@y.example"));
+		Assert.Equal(new[] { "<a,b@x.example>", "c@y.example" }, MimeUtility.splitEmailAddresses(" <a,b@x.example> ,, c@y.example"));
 	}
 
 	[Fact]
 	public void FoldedValuesSplitAtCrlfOnly()
 	{
-		Assert.Equal(new[] { "a\nb", "\tc", "" }, FileLoader.splitHeaders("a\nb\r\n\tc\r\n"));
+		Assert.Equal(new[] { "a\nb", "\tc", "" }, MimeUtility.splitHeaders("a\nb\r\n\tc\r\n"));
 	}
 }

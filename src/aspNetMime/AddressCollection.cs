@@ -545,7 +545,7 @@ namespace aspNetMime
 			if (emailAddresses == null || emailAddresses.Length == 0)
 				return res;
 
-			string[] emails = FileLoader.splitEmailAddresses(emailAddresses);
+			string[] emails = MimeUtility.splitEmailAddresses(emailAddresses);
 			Address adrs;
 			foreach (string email in emails)
 			{

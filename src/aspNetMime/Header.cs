@@ -260,7 +260,7 @@ namespace aspNetMime
 			if (headerValue.IndexOf(StringDecryptor.Decrypt("ᑶᑳ")) > -1)
 			{
 				// multi-line value. 'Fix' value
-				string[] lines = FileLoader.splitHeaders(headerValue);
+				string[] lines = MimeUtility.splitHeaders(headerValue);
 				headerValue = string.Empty;
 				for (int j=0; j<lines.Length; j++)
 				{
@@ -511,7 +511,7 @@ namespace aspNetMime
 		{
 			// A tab is always used as the continuation whitespace here.
 			char headerStartingWS = '\t';
-			return FileLoader.EncodeHeaderValue(headerValue, charSet, headerEncoding, headerStartingWS);
+			return MimeUtility.EncodeHeaderValue(headerValue, charSet, headerEncoding, headerStartingWS);
 		}
 
 		#endregion
@@ -659,7 +659,7 @@ namespace aspNetMime
 			if (rawValue == null || rawValue.Length == 0)
 				return;
 
-			string[] emails = FileLoader.splitEmailAddresses(rawValue);
+			string[] emails = MimeUtility.splitEmailAddresses(rawValue);
 			// The list is replaced, not appended to. Entries that fail to parse are skipped.
 			this.addresses = new AddressCollection(emails.Length);
 			Address adrs;
@@ -721,7 +721,7 @@ namespace aspNetMime
 				// matched whole.
 				res = UnfoldEncodedWords( sRes );
 
-				string[] headers = FileLoader.splitHeaders(res);
+				string[] headers = MimeUtility.splitHeaders(res);
 				if (headers.Length > 0)
 				{
 					res = string.Empty;
@@ -790,7 +790,7 @@ namespace aspNetMime
 
 		private static string EncodeValue( string header, string charSet, MimeEncoding mimeEncoding, char headerStartingWS ) 
 		{
-			return FileLoader.EncodeHeaderValue(header, charSet, mimeEncoding, headerStartingWS);
+			return MimeUtility.EncodeHeaderValue(header, charSet, mimeEncoding, headerStartingWS);
 		}
 
 		private static string DecodeQuotedPrintable( string encoded, string charSet ) 

@@ -136,7 +136,7 @@ namespace aspNetMime
                 MimeMessage message = new MimeMessage();
                 try
                 {
-                    data = FileLoader.ReadBinaryFile(file);
+                    data = MimeUtility.ReadBinaryFile(file);
                     message.Filename = file;
                     message.LoadFromStream(new System.IO.MemoryStream(data));
                     AddToReport(message);

@@ -185,7 +185,7 @@ namespace aspNetMime
 			get
 			{
 				string filename = this.headers.GetHeader(HeaderNames.HEADER_CONTENT_DISPOSITION, ParameterNames.Filename);
-				return FileLoader.GetFilenameWithoutDirectory(filename);
+				return MimeUtility.GetFilenameWithoutDirectory(filename);
 			}
 			set { this.SetHeaderParameter(HeaderNames.HEADER_CONTENT_DISPOSITION, ParameterNames.Filename, value); }
 		}
@@ -210,7 +210,7 @@ namespace aspNetMime
 				{
 					name = this.headers.GetHeader(HeaderNames.HEADER_CONTENT_TYPE, ParameterNames.Name);
 				}
-				return FileLoader.GetFilenameWithoutDirectory(name);
+				return MimeUtility.GetFilenameWithoutDirectory(name);
 			}
 			set { this.SetHeaderParameter(HeaderNames.HEADER_CONTENT_TYPE, ParameterNames.Name, value); }
 		}
@@ -385,14 +385,14 @@ namespace aspNetMime
 				{
 					MimeMessage innerMessage = new MimeMessage(this.rawText);
 					string subject = innerMessage.Subject.Value;
-					if (subject.IndexOfAny(FileLoader.InvalidPathChars) > -1)
+					if (subject.IndexOfAny(MimeUtility.InvalidPathChars) > -1)
 					{
 						// Only the characters up to the second-to-last entry of
-						// Path.InvalidPathChars are used to index FileLoader.InvalidPathChars
+						// Path.InvalidPathChars are used to index MimeUtility.InvalidPathChars
 						// here.
 						for (int i = 0; i < Path.InvalidPathChars.Length - 1; i++)
 						{
-							subject = subject.Replace(FileLoader.InvalidPathChars[i], '_');
+							subject = subject.Replace(MimeUtility.InvalidPathChars[i], '_');
 						}
 					}
 
@@ -986,7 +986,7 @@ namespace aspNetMime
 			string charset = this.GetCharSet();
 			// The Content-Transfer-Encoding header is always rewritten to match the encoding
 			// applied below, so the header and the body stay consistent.
-			this.ContentTransferEncoding = Header.ContentTransferEncoding(FileLoader.GetString(encoding));
+			this.ContentTransferEncoding = Header.ContentTransferEncoding(MimeUtility.GetString(encoding));
 			if (encoding == MimeEncoding.Base64)
 			{
 				System.Text.Encoding textEncoding = Utility.GetEncoding(charset);
@@ -1207,14 +1207,14 @@ namespace aspNetMime
 
 			int markerLength = marker.Length;
 			int offset = 0;
-			offset = FileLoader.IndexOf(array, marker, offset);
+			offset = MimeUtility.IndexOf(array, marker, offset);
 			ArrayList tempArray = new ArrayList();
 			while (offset > -1)
 			{
 				tempArray.Add(offset);
 				// The search resumes after the end of the current match, so matches never overlap;
 				// with marker "--" in "-----", only the matches at offsets 0 and 2 are found.
-				offset = FileLoader.IndexOf(array, marker, offset + markerLength);
+				offset = MimeUtility.IndexOf(array, marker, offset + markerLength);
 			}
 
 			if (tempArray.Count > 0)
@@ -1315,7 +1315,7 @@ namespace aspNetMime
 			MimePart mimePart = new MimePart();
 			Header transferEncoding = new Header();
 			transferEncoding.Name = HeaderNames.HEADER_CONTENT_TRANSER_ENCODING;
-			transferEncoding.Value = FileLoader.GetString(mimeEncoding);
+			transferEncoding.Value = MimeUtility.GetString(mimeEncoding);
 			mimePart.ContentTransferEncoding = transferEncoding;
 			mimePart.LoadData(data);
 			return mimePart;
@@ -1339,12 +1339,12 @@ namespace aspNetMime
 		/// <returns>MimePart instance</returns>
 		public static MimePart CreateFromFile(string path, MimeEncoding mimeEncoding)
 		{
-			FileLoader.CheckForNonZeroLengthString("path", path);
-			byte[] fileContents = FileLoader.ReadBinaryFile(path);
+			MimeUtility.CheckForNonZeroLengthString("path", path);
+			byte[] fileContents = MimeUtility.ReadBinaryFile(path);
 			MimePart newPart = MimePart.CreateFromBinary(fileContents, mimeEncoding);
 
-			string shortName = FileLoader.GetFilenameWithoutDirectory(path);
-			string mimeMappedType = FileLoader.GetMimeMappedTypeFromFile(shortName);
+			string shortName = MimeUtility.GetFilenameWithoutDirectory(path);
+			string mimeMappedType = MimeUtility.GetMimeMappedTypeFromFile(shortName);
 
 			Header contentType = new Header();
 			contentType.Name = HeaderNames.HEADER_CONTENT_TYPE;
@@ -1377,7 +1377,7 @@ namespace aspNetMime
 		/// <returns>MimePart instance</returns>
 		public static MimePart CreateFromStream(Stream stream, MimeEncoding mimeEncoding)
 		{
-			byte[] data = FileLoader.GetStreamBytes(stream);
+			byte[] data = MimeUtility.GetStreamBytes(stream);
 			return MimePart.CreateFromBinary(data, mimeEncoding);
 		}
 
@@ -1422,11 +1422,11 @@ namespace aspNetMime
 			string filename = string.Empty;
 			if (suggestedName != null)
 			{
-				filename = suggestedName + FileLoader.GetFileExtensionFromMimeMappedType(contentType);
+				filename = suggestedName + MimeUtility.GetFileExtensionFromMimeMappedType(contentType);
 			}
 			else
 			{
-				string cleanType = FileLoader.GetFileExtensionFromMimeMappedType(contentType);
+				string cleanType = MimeUtility.GetFileExtensionFromMimeMappedType(contentType);
 				filename = System.Guid.NewGuid().ToString().Replace("-", string.Empty) + cleanType;
 			}
 

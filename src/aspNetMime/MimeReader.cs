@@ -541,7 +541,7 @@ namespace aspNetMime
 				// The zone text still starts with the space here. CleanTimeZone is expected to
 				// turn it into the 5-character "+HHMM" or "-HHMM" form that HandleTimeChange
 				// checks for.
-				string timeChange = FileLoader.CleanTimeZone(emailDate.Substring(indexOf));
+				string timeChange = MimeUtility.CleanTimeZone(emailDate.Substring(indexOf));
 				string dPart = emailDate.Substring(0,indexOf);
 				try
 				{
@@ -630,7 +630,7 @@ namespace aspNetMime
 		/// <returns>A base 64 encoded string.</returns>
 		public static string EncodeBase64(byte[] data)
 		{
-			return (FileLoader.EncodeBase64(data));
+			return (MimeUtility.EncodeBase64(data));
 		}
 		#endregion
 
@@ -660,7 +660,7 @@ namespace aspNetMime
 			if(encoding==null)
 				encoding = Encoding.Default;
 			byte[] buffer = encoding.GetBytes(text);
-			return FileLoader.EncodeBase64(buffer);
+			return MimeUtility.EncodeBase64(buffer);
 		}
 		#endregion
 
@@ -676,7 +676,7 @@ namespace aspNetMime
 			Encoding encoding = GetEncoding(charSet);
 			// Encoding by charset name wraps lines at 76 characters, while the Encoding overload
 			// wraps at 72.
-			return FileLoader.EncodeQP(text,encoding,76);
+			return MimeUtility.EncodeQP(text,encoding,76);
 		}
 		#endregion
 
@@ -690,7 +690,7 @@ namespace aspNetMime
 		public static string EncodeQP(string text, Encoding encoding)
 		{
 			int maxLineLength = 72;
-			return FileLoader.EncodeQP(text,encoding,maxLineLength);
+			return MimeUtility.EncodeQP(text,encoding,maxLineLength);
 		}
 		#endregion
 

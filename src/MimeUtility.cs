@@ -7,7 +7,7 @@ using aspNetMime;
 /// <summary>
 /// File, stream and text helpers shared by the parts, headers, addresses and the reader.
 /// </summary>
-internal static class FileLoader
+internal static class MimeUtility
 {
 	/// <summary>
 	/// Characters that may not stand in a file name.
