@@ -188,10 +188,7 @@ internal class HtmlUnescaper
     {
         string tagPattern = StringDecryptor.Decrypt("ᒥᓄᓇᒧᓆᒓᒧ");
 
-        string result = Regex.Replace(html, tagPattern, string.Empty, RegexOptions.IgnoreCase);
-
-
-        return result;
+        return Regex.Replace(html, tagPattern, string.Empty, RegexOptions.IgnoreCase);
     }
 
     /// <summary>

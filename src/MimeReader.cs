@@ -163,16 +163,16 @@ internal class MimeReader{
 				oData = outStream.ToArray();
 			else
 			{
-				byte[] cc = outStream.ToArray();
+				byte[] readBytes = outStream.ToArray();
 				
 				oData = new byte[tInd];
-				Array.Copy(cc, 0, oData, 0, oData.Length);
+				Array.Copy(readBytes, 0, oData, 0, oData.Length);
 
 				// The delimiter and everything after it become the new buffer. The delimiter
 				// itself is not consumed, so the next read starts at it.
-				bytes = new byte[cc.Length-tInd];
+				bytes = new byte[readBytes.Length-tInd];
 				
-				Array.Copy(cc, tInd, bytes, 0, bytes.Length);
+				Array.Copy(readBytes, tInd, bytes, 0, bytes.Length);
 				// byteCount must match the new buffer so a later TakeRemainingBytes computes its
 				// offset against these bytes.
 				byteCount = bytes.Length;

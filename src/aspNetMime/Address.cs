@@ -109,8 +109,7 @@ namespace aspNetMime
 			else 
 			{
 				// Only the domain part is trimmed. Alias returns its text untrimmed.
-				string res = emailAddress.Substring( at ).Trim();
-				return res;
+				return emailAddress.Substring( at ).Trim();
 			}      
 		}
 

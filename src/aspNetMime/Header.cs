@@ -405,8 +405,7 @@ namespace aspNetMime
 			MimeEncoding encoding = MimeEncoding.None;
 			// Encoding and charset are discarded here. Use the three-argument overload to keep
 			// them.
-			string header = DeocodeHeaderValue(headerValue, out encoding, out charset);
-			return header;
+			return DeocodeHeaderValue(headerValue, out encoding, out charset);
 		}
 
 
@@ -425,8 +424,7 @@ namespace aspNetMime
 		public static string DeocodeHeaderValue(string headerValue, out MimeEncoding encoding, out string charset)
 		{
 			char headerStartingWS;
-			string header = DecodeValue(headerValue, out encoding, out charset, out headerStartingWS);
-			return header;
+			return DecodeValue(headerValue, out encoding, out charset, out headerStartingWS);
 		}
 
 		/// <summary>
@@ -524,8 +522,7 @@ namespace aspNetMime
 		/// <returns>Returns a Content-Type header.</returns>
 		public static Header ContentType(string value)
 		{
-			Header h = new Header(HeaderNames.ContentType, value);
-			return h;
+			return new Header(HeaderNames.ContentType, value);
 
 		}
 		/// <summary>
@@ -535,8 +532,7 @@ namespace aspNetMime
 		/// <returns>Returns a Content-Description header.</returns>
 		public static Header ContentDescription(string value)
 		{
-			Header h = new Header(HeaderNames.ContentDescription, value);
-			return h;
+			return new Header(HeaderNames.ContentDescription, value);
 		}
 		/// <summary>
 		/// Creates a Content-Disposition header.
@@ -545,8 +541,7 @@ namespace aspNetMime
 		/// <returns>Returns a Content-Disposition header.</returns>
 		public static Header ContentDisposition(string value)
 		{
-			Header h = new Header(HeaderNames.ContentDisposition, value);
-			return h;
+			return new Header(HeaderNames.ContentDisposition, value);
 		}
 		/// <summary>
 		/// Creates a Content-Location header.
@@ -555,8 +550,7 @@ namespace aspNetMime
 		/// <returns>Returns a Content-Location header.</returns>
 		public static Header ContentLocation(string value)
 		{
-			Header h = new Header(HeaderNames.ContentLocation, value);
-			return h;
+			return new Header(HeaderNames.ContentLocation, value);
 		}
 		/// <summary>
 		/// Creates a Content-ID header.
@@ -565,8 +559,7 @@ namespace aspNetMime
 		/// <returns>Returns a Content-ID header.</returns>
 		public static Header ContentID(string value)
 		{
-			Header h = new Header(HeaderNames.ContentID, value);
-			return h;
+			return new Header(HeaderNames.ContentID, value);
 		}
 		/// <summary>
 		/// Creates a Content-Transfer-Encoding header.
@@ -575,8 +568,7 @@ namespace aspNetMime
 		/// <returns>Returns a Content-Transfer-Encoding header.</returns>
 		public static Header ContentTransferEncoding(string value)
 		{
-			Header h = new Header(HeaderNames.ContentTransferEncoding, value);
-			return h;
+			return new Header(HeaderNames.ContentTransferEncoding, value);
 		}
 		/// <summary>
 		/// Creates a Mime-Version header.
@@ -585,8 +577,7 @@ namespace aspNetMime
 		/// <returns>Returns a Mime-Version header.</returns>
 		public static Header MimeVersion(string value)
 		{
-			Header h = new Header(HeaderNames.MimeVersion, value);
-			return h;
+			return new Header(HeaderNames.MimeVersion, value);
 		}
 		/// <summary>
 		/// Creates a Message-ID header.
@@ -595,8 +586,7 @@ namespace aspNetMime
 		/// <returns>Returns a Message-ID header.</returns>
 		public static Header MessageId(string value)
 		{
-			Header h = new Header(HeaderNames.MessageId, value);
-			return h;
+			return new Header(HeaderNames.MessageId, value);
 		}
 		/// <summary>
 		/// Creates a Priority header.
@@ -605,8 +595,7 @@ namespace aspNetMime
 		/// <returns>Returns a Priority header.</returns>
 		public static Header Priority(string value)
 		{
-			Header h = new Header(HeaderNames.Priority, value);
-			return h;
+			return new Header(HeaderNames.Priority, value);
 		}
 		/// <summary>
 		/// Creates a Reply-To header.
@@ -615,8 +604,7 @@ namespace aspNetMime
 		/// <returns>Returns a Reply-To header.</returns>
 		public static Header ReplyTo(string value)
 		{
-			Header h = new Header(HeaderNames.ReplyTo, value);
-			return h;
+			return new Header(HeaderNames.ReplyTo, value);
 		}
 		/// <summary>
 		/// Creates a Return-Path header.
@@ -625,8 +613,7 @@ namespace aspNetMime
 		/// <returns>Returns a Return-Path header.</returns>
 		public static Header ReturnPath(string value)
 		{
-			Header h = new Header(HeaderNames.ReturnPath, value);
-			return h;
+			return new Header(HeaderNames.ReturnPath, value);
 		}
 		/// <summary>
 		/// Creates a Subject header.
@@ -635,8 +622,7 @@ namespace aspNetMime
 		/// <returns>Returns a Subject header.</returns>
 		public static Header Subject(string value)
 		{
-			Header h = new Header(HeaderNames.Subject, value);
-			return h;
+			return new Header(HeaderNames.Subject, value);
 		}
 		/// <summary>
 		/// Creates a X-Mailer header.
@@ -645,8 +631,7 @@ namespace aspNetMime
 		/// <returns>Returns a X-Mailer header.</returns>
 		public static Header XMailer(string value)
 		{
-			Header h = new Header(HeaderNames.XMailer, value);
-			return h;
+			return new Header(HeaderNames.XMailer, value);
 		}
 		#endregion
 
@@ -742,12 +727,12 @@ namespace aspNetMime
 							head = head.Remove(0, 1);
 						}
 					}
-					MatchCollection matchies = EncodedWordRegex.Matches(head);
+					MatchCollection matches = EncodedWordRegex.Matches(head);
 					string sMatch;
-					if (matchies != null && matchies.Count > 0)
+					if (matches != null && matches.Count > 0)
 					{
 						// it was encoded
-						foreach (Match m in matchies) 
+						foreach (Match m in matches) 
 						{
 							sMatch = string.Empty;
 							// With several encoded words, charSet and headerEncoding end up
@@ -811,8 +796,7 @@ namespace aspNetMime
 			if (header.Trim().Length == 0)
 				return header;
 
-			string res = EncodedWordFoldRegex.Replace(header, string.Empty);
-			return res;
+			return EncodedWordFoldRegex.Replace(header, string.Empty);
 		}
 
 		// header parameter methods

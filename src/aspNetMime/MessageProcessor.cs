@@ -178,7 +178,7 @@ namespace aspNetMime
 
             // The reader is disposed when the method ends, also when a rethrown exception ends it.
             using System.IO.StreamReader mbxReader = new System.IO.StreamReader(mailboxPath, encoding);
-            System.String temp;
+            System.String line;
             int messageCounter = 0;
             System.String format = System.IO.Path.GetFileNameWithoutExtension(mailboxPath);
             format += StringDecryptor.Decrypt("ᒑᓤᒙᓦᒒᒗᓎᓖᓕ");
@@ -189,13 +189,13 @@ namespace aspNetMime
             // The delimiter is lowered once here rather than on every line. Both sides use the
             // current culture, so matching can vary by culture.
             System.String lowcaseMBXDelimiter = mbxdelimiter.ToLower();
-            while ((temp = mbxReader.ReadLine()) != null)
+            while ((line = mbxReader.ReadLine()) != null)
             {
-                System.String lowcaseTemp = temp.ToLower(CultureInfo.CurrentCulture);
+                System.String lowcaseLine = line.ToLower(CultureInfo.CurrentCulture);
                 // The delimiter match is a case-insensitive prefix test on each line. The
                 // delimiter line itself is never copied into any message. Text before the first
                 // delimiter forms message 0 if it is non-empty.
-                if (lowcaseTemp.StartsWith(lowcaseMBXDelimiter))
+                if (lowcaseLine.StartsWith(lowcaseMBXDelimiter))
                 {
                     #region Parse the message
                     messageBuffer = messageStrBldr.ToString();
@@ -249,7 +249,7 @@ namespace aspNetMime
                 {
                     // ReadLine strips line terminators, so a separator is appended after every
                     // line to rebuild the message text.
-                    messageStrBldr.Append(temp);
+                    messageStrBldr.Append(line);
                     messageStrBldr.Append(StringDecryptor.Decrypt("ᑶᑳ"));
                 }
             }

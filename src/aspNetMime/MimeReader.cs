@@ -308,7 +308,7 @@ namespace aspNetMime
 			{
 				regexOptions = RegexOptions.IgnoreCase;
 			}
-			Regex lexer = new Regex("[0-9 A-F]{2}", regexOptions);
+			Regex hexPair = new Regex("[0-9 A-F]{2}", regexOptions);
 			// Soft line breaks ("=" at the end of a line) are removed first, so wrapped lines are
 			// joined before escapes are decoded. CRLF is replaced before the bare CR and LF forms,
 			// so "=\r\n" is not left behind as a stray "\n".
@@ -325,7 +325,7 @@ namespace aspNetMime
 				if(stringToDecode[iLoopIndex] == '=' && iLoopIndex + 3 <= iLen)
 				{
 					string sInt = stringToDecode.Substring(iLoopIndex + 1, 2);
-					if(lexer.IsMatch(sInt))
+					if(hexPair.IsMatch(sInt))
 					{
 						// "=3D" yields byte 0x3D. Bytes are collected first and decoded with the
 						// encoding at the end, so multi-byte sequences such as UTF-8 "=C3=A9" form
@@ -350,9 +350,7 @@ namespace aspNetMime
 					}
 				}
 			}
-			byte[] bytes = stream.ToArray();
-			string decoded = encoding.GetString(bytes);
-			return decoded;
+			return encoding.GetString(stream.ToArray());
 		}
 		#endregion
 
@@ -705,8 +703,7 @@ namespace aspNetMime
 			TimeZone currentTimeZone = TimeZone.CurrentTimeZone;
 			TimeSpan offset = currentTimeZone.GetUtcOffset(DateTime.Now);
 			// Only the whole-hour component is kept. An offset of +5:30 yields 5.
-			int hours = offset.Hours;
-			return hours;
+			return offset.Hours;
 		}
 		#endregion
 
@@ -841,10 +838,7 @@ namespace aspNetMime
 		/// <returns>True if the value is a time value, false otherwise.</returns>
 		private static bool IsTimeString(string str)
 		{
-			string re1 = "\\d\\d:\\d\\d:\\d\\d";
-			bool isMatch;
-			isMatch = System.Text.RegularExpressions.Regex.IsMatch(str,re1);
-			return isMatch;
+			return System.Text.RegularExpressions.Regex.IsMatch(str,"\\d\\d:\\d\\d:\\d\\d");
 		}
 		#endregion
 
