@@ -4,7 +4,7 @@ using System.Text;
 using aspNetMime;
 using Xunit;
 
-public class BuildTests : JobTests
+public class BuildTests : LicensedTests
 {
 	[Fact]
 	public void PartFromFileHasTheFilesTypeNameAndBytes()

@@ -4,7 +4,7 @@ using System.Text;
 using aspNetMime;
 using Xunit;
 
-public class MessageTests : JobTests
+public class MessageTests : LicensedTests
 {
 	private const string Text = "Subject: x\r\n\r\nHello\r\n";
 

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 using aspNetMime;
 using Xunit;
 
-public class ProcessorTests : JobTests
+public class ProcessorTests : LicensedTests
 {
 	private string Write(string name, string text = "Subject: x\r\n\r\nHello\r\n")
 	{

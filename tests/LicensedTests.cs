@@ -2,13 +2,13 @@ using System;
 using System.IO;
 using aspNetMime;
 
-// Setup shared by the job tests: they begin behind the licence check, as a passed check leaves
-// it, and each gets a folder of its own.
-public abstract class JobTests : IDisposable
+// Setup shared by the tests that begin behind the licence check, as a passed check leaves it;
+// each gets a folder of its own.
+public abstract class LicensedTests : IDisposable
 {
 	protected readonly string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
-	protected JobTests()
+	protected LicensedTests()
 	{
 		MimeMessage.libraryState = true;
 		Directory.CreateDirectory(dir);
