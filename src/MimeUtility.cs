@@ -73,7 +73,7 @@ internal static class MimeUtility
 	/// <summary>
 	/// Returns the Content-Transfer-Encoding word of a MimeEncoding.
 	/// </summary>
-	internal static string GetString(MimeEncoding encoding)
+	internal static string GetTransferEncodingName(MimeEncoding encoding)
 	{
 		if (encoding == MimeEncoding.Base64)
 			return "base64";

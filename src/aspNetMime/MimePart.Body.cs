@@ -110,11 +110,11 @@ namespace aspNetMime
 		private MimeEncoding GetTransferEncoding()
 		{
 			string value = Header.EmptyHeader(this.ContentTransferEncoding).Value.ToLower();
-			if (value.IndexOf(MimeUtility.GetString(MimeEncoding.Base64)) > -1)
+			if (value.IndexOf(MimeUtility.GetTransferEncodingName(MimeEncoding.Base64)) > -1)
 			{
 				return MimeEncoding.Base64;
 			}
-			else if (value.IndexOf(MimeUtility.GetString(MimeEncoding.QuotedPrintable)) > -1)
+			else if (value.IndexOf(MimeUtility.GetTransferEncodingName(MimeEncoding.QuotedPrintable)) > -1)
 			{
 				return MimeEncoding.QuotedPrintable;
 			}

@@ -986,7 +986,7 @@ namespace aspNetMime
 			string charset = this.GetCharSet();
 			// The Content-Transfer-Encoding header is always rewritten to match the encoding
 			// applied below, so the header and the body stay consistent.
-			this.ContentTransferEncoding = Header.ContentTransferEncoding(MimeUtility.GetString(encoding));
+			this.ContentTransferEncoding = Header.ContentTransferEncoding(MimeUtility.GetTransferEncodingName(encoding));
 			if (encoding == MimeEncoding.Base64)
 			{
 				System.Text.Encoding textEncoding = Utility.GetEncoding(charset);
@@ -1315,7 +1315,7 @@ namespace aspNetMime
 			MimePart mimePart = new MimePart();
 			Header transferEncoding = new Header();
 			transferEncoding.Name = HeaderNames.HEADER_CONTENT_TRANSER_ENCODING;
-			transferEncoding.Value = MimeUtility.GetString(mimeEncoding);
+			transferEncoding.Value = MimeUtility.GetTransferEncodingName(mimeEncoding);
 			mimePart.ContentTransferEncoding = transferEncoding;
 			mimePart.LoadData(data);
 			return mimePart;
